@@ -1,0 +1,297 @@
+using System.Configuration;
+using System.Data;
+using System.Web;
+using System.Web.Configuration;
+using System.Xml;
+using PromoStandards.OrderShipmentNotificationService.Contract.v1;
+using IBM.Data.DB2.iSeries;
+
+namespace CustomerOrderShipmentNotificationService
+{
+    public class CustomerOrderShipmentNotificationService : PromoStandards.OrderShipmentNotificationService.Contract.v1.OrderShipmentNotificationService
+    {
+        public GetOrderShipmentNotificationResponse getOrderShipmentNotification(GetOrderShipmentNotificationRequest request)
+        {
+            GetOrderShipmentNotificationResponse response = new GetOrderShipmentNotificationResponse();
+            errorMessage _errorMessage3 = new errorMessage();
+            _errorMessage3.code = 100;
+            _errorMessage3.description = "Customer ID not found";
+            errorMessage _errorMessage4 = new errorMessage();
+            _errorMessage4.code = 105;
+            _errorMessage4.description = "Authentication Credentials failed";
+            errorMessage _errorMessage5 = new errorMessage();
+            _errorMessage5.code = 110;
+            _errorMessage5.description = "Authentication Credentials required";
+            errorMessage _errorMessage6 = new errorMessage();
+            _errorMessage6.code = 115;
+            _errorMessage6.description = "wsVersion not found";
+            errorMessage _errorMessage7 = new errorMessage();
+            _errorMessage7.code = 300;
+            _errorMessage7.description = "queryType 1 only";
+            errorMessage _errorMessage8 = new errorMessage();
+            _errorMessage8.code = 301;
+            _errorMessage8.description = "referenceNumber(PONumber) not found";
+            errorMessage _errorMessage9 = new errorMessage();
+            _errorMessage9.code = 302;
+            _errorMessage9.description = "shipmentDateTimeStamp is incorrect or is an invalid date range";
+            errorMessage _errorMessage10 = new errorMessage();
+            _errorMessage10.code = 1;
+            _errorMessage10.description = "Reference Number is Required";
+            string ConoNbr = null;
+            string Status = null;
+            string CompleteShipment = null;
+            string RtnData1 = null;
+            string strWCALibrary = ConfigurationManager.AppSettings["WCALibrary"];
+
+            iDB2Connection connection = new iDB2Connection(WebConfigurationManager.ConnectionStrings["PROD_ConnectionString"].ConnectionString);
+            
+            try
+            {
+                string Envionroment = ConfigurationManager.AppSettings["Environment"];
+
+                connection.Open();
+                string LibandPGM = "call QGPL/WASC000 Parm('" + Envionroment + "')";
+                int LibandPGMLen = LibandPGM.Length;
+                string cmdLibandPGM = "CALL QSYS.QCMDEXC ('" + LibandPGM.Replace("'", "''") + "', " + LibandPGMLen.ToString("0000000000.00000") + ")";
+                iDB2Command cmd = new iDB2Command(cmdLibandPGM, connection);
+                cmd.ExecuteNonQuery();
+
+                iDB2Command cmd1 = new iDB2Command(strWCALibrary + ".PROMOSHIPR", connection);
+                cmd1.CommandType = CommandType.StoredProcedure;
+                cmd1.Parameters.Add("@CUSTOMER", iDB2DbType.Char, 20);
+                cmd1.Parameters["@CUSTOMER"].Direction = ParameterDirection.InputOutput;
+                cmd1.Parameters["@CUSTOMER"].Value = request.id;
+                cmd1.Parameters.Add("@PASSWORD", iDB2DbType.Char, 20);
+                cmd1.Parameters["@PASSWORD"].Direction = ParameterDirection.InputOutput;
+                cmd1.Parameters["@PASSWORD"].Value = request.password;
+                cmd1.Parameters.Add("@SEARCHPO", iDB2DbType.Char, 20);
+                cmd1.Parameters["@SEARCHPO"].Direction = ParameterDirection.InputOutput;
+                cmd1.Parameters["@SEARCHPO"].Value = request.referenceNumber;
+                cmd1.Parameters.Add("@CONUMBER", iDB2DbType.Char, 7);
+                cmd1.Parameters["@CONUMBER"].Direction = ParameterDirection.InputOutput;
+                cmd1.Parameters["@CONUMBER"].Value = "null";
+                cmd1.Parameters.Add("@STATUS", iDB2DbType.Char, 3);
+                cmd1.Parameters["@STATUS"].Direction = ParameterDirection.InputOutput;
+                cmd1.Parameters["@STATUS"].Value = "null";
+                cmd1.Parameters.Add("@STATUSID", iDB2DbType.Integer);
+                cmd1.Parameters["@STATUSID"].Direction = ParameterDirection.InputOutput;
+                cmd1.Parameters["@STATUSID"].Value = 70;
+                cmd1.Parameters.Add("@COMPLETESHIP", iDB2DbType.Char, 1);
+                cmd1.Parameters["@COMPLETESHIP"].Direction = ParameterDirection.InputOutput;
+                cmd1.Parameters["@COMPLETESHIP"].Value = "null";
+                cmd1.Parameters.Add("@RTNDATA1", iDB2DbType.Char, 32766);
+                cmd1.Parameters["@RTNDATA1"].Direction = ParameterDirection.InputOutput;
+                cmd1.Parameters["@RTNDATA1"].Value = "null";
+                cmd1.Parameters.Add("@RTNDATA2", iDB2DbType.Char, 32766);
+                cmd1.Parameters["@RTNDATA2"].Direction = ParameterDirection.InputOutput;
+                cmd1.Parameters["@RTNDATA2"].Value = "null";
+                cmd1.Parameters.Add("@RTNDATA3", iDB2DbType.Char, 32766);
+                cmd1.Parameters["@RTNDATA3"].Direction = ParameterDirection.InputOutput;
+                cmd1.Parameters["@RTNDATA3"].Value = "null";
+                cmd1.Parameters.Add("@RTNDATA4", iDB2DbType.Char, 32766);
+                cmd1.Parameters["@RTNDATA4"].Direction = ParameterDirection.InputOutput;
+                cmd1.Parameters["@RTNDATA4"].Value = "null";
+                cmd1.Parameters.Add("@RTNDATA5", iDB2DbType.Char, 32766);
+                cmd1.Parameters["@RTNDATA5"].Direction = ParameterDirection.InputOutput;
+                cmd1.Parameters["@RTNDATA5"].Value = "null";
+                cmd1.Parameters.Add("@RTNDATA6", iDB2DbType.Char, 32766);
+                cmd1.Parameters["@RTNDATA6"].Direction = ParameterDirection.InputOutput;
+                cmd1.Parameters["@RTNDATA6"].Value = "null";
+                cmd1.Parameters.Add("@RTNDATA7", iDB2DbType.Char, 32766);
+                cmd1.Parameters["@RTNDATA7"].Direction = ParameterDirection.InputOutput;
+                cmd1.Parameters["@RTNDATA7"].Value = "null";
+                cmd1.Parameters.Add("@RTNDATA8", iDB2DbType.Char, 32766);
+                cmd1.Parameters["@RTNDATA8"].Direction = ParameterDirection.InputOutput;
+                cmd1.Parameters["@RTNDATA8"].Value = "null";
+                cmd1.Parameters.Add("@RTNDATA9", iDB2DbType.Char, 32766);
+                cmd1.Parameters["@RTNDATA9"].Direction = ParameterDirection.InputOutput;
+                cmd1.Parameters["@RTNDATA9"].Value = "null";
+                cmd1.Parameters.Add("@RTNDATA10", iDB2DbType.Char, 32766);
+                cmd1.Parameters["@RTNDATA10"].Direction = ParameterDirection.InputOutput;
+                cmd1.Parameters["@RTNDATA10"].Value = "null";
+                cmd1.ExecuteNonQuery();
+
+                ConoNbr = cmd1.Parameters["@CONUMBER"].Value.ToString();
+                Status = cmd1.Parameters["@STATUS"].Value.ToString();
+                int StatusID = (int)cmd1.Parameters["@STATUSID"].Value;
+                CompleteShipment = cmd1.Parameters["@COMPLETESHIP"].Value.ToString();
+                RtnData1 = cmd1.Parameters["@RTNDATA1"].Value.ToString();
+            }
+            catch (iDB2Exception)
+            {
+            }
+            finally
+            {
+                connection.Close();
+            }
+
+            if (request.id == null && request.password == null)
+            {
+                response.errorMessage = _errorMessage5;
+                return response;
+            }
+            if (request.id != null && request.password == null)
+            {
+                response.errorMessage = _errorMessage4;
+                return response;
+            }
+            if (Status == "100")
+            {
+                response.errorMessage = _errorMessage3;
+                return response;
+            }
+            if (request.wsVersion != "1.0.0")
+            {
+                response.errorMessage = _errorMessage6;
+                return response;
+            }
+            if (request.referenceNumber == null)
+            {
+                response.errorMessage = _errorMessage10;
+                return response;
+            }
+            if (Status == "100")
+            {
+                response.errorMessage = _errorMessage3;
+                return response;
+            }
+            if (Status == "105")
+            {
+                response.errorMessage = _errorMessage4;
+                return response;
+            }
+            if (Status == "301")
+            {
+                response.errorMessage = _errorMessage8;
+                return response;
+            }
+            bool CompleteOrder = CompleteShipment == "1" ? true : false;
+            OrderShipmentNotification orderShipmentNotification = new OrderShipmentNotification();
+            orderShipmentNotification.complete = CompleteOrder;
+            if (!orderShipmentNotification.complete)
+            {
+                OrderShipmentNotification orderShipmentNotification1 = new OrderShipmentNotification();
+                orderShipmentNotification1.purchaseOrderNumber = "NOT SHIPPED";
+                orderShipmentNotification1.complete = false;
+                OrderShipmentNotification[] OrderShipmentNotificationArray = new OrderShipmentNotification[1] { orderShipmentNotification1 };
+                response.OrderShipmentNotificationArray = OrderShipmentNotificationArray;
+            }
+
+            if (orderShipmentNotification.complete)
+            {
+                string RtnXML = RtnData1;
+                XmlDocument RtnXMLDoc = new XmlDocument();
+                RtnXMLDoc.XmlResolver = null;
+                RtnXMLDoc.LoadXml(RtnXML);
+
+                XmlNodeList ShipLocationID = RtnXMLDoc.GetElementsByTagName("id");
+                string ShipLocationIDValue = ShipLocationID[0].InnerText;
+                XmlNodeList SFAddress1 = RtnXMLDoc.GetElementsByTagName("sfaddress1");
+                string SFAddress1Value = SFAddress1[0].InnerText;
+                XmlNodeList SFAddress2 = RtnXMLDoc.GetElementsByTagName("sfaddress2");
+                string SFAddress2Value = SFAddress2[0].InnerText;
+                XmlNodeList SFCity = RtnXMLDoc.GetElementsByTagName("sfcity");
+                string SFCityValue = SFCity[0].InnerText;
+                XmlNodeList SFRegion = RtnXMLDoc.GetElementsByTagName("sfregion");
+                string SFRegionValue = SFRegion[0].InnerText;
+                XmlNodeList SFPostalCode = RtnXMLDoc.GetElementsByTagName("sfpostalcode");
+                string SFPostalCodeValue = SFPostalCode[0].InnerText;
+                XmlNodeList STAddress1 = RtnXMLDoc.GetElementsByTagName("staddress1");
+                string STAddress1Value = STAddress1[0].InnerText;
+                XmlNodeList STAddress2 = RtnXMLDoc.GetElementsByTagName("staddress2");
+                string STAddress2Value = STAddress2[0].InnerText;
+                XmlNodeList STAddress3 = RtnXMLDoc.GetElementsByTagName("staddress3");
+                string STAddress3Value = STAddress3[0].InnerText;
+                XmlNodeList STAddress4 = RtnXMLDoc.GetElementsByTagName("staddress4");
+                string STAddress4Value = STAddress4[0].InnerText;
+                XmlNodeList STCity = RtnXMLDoc.GetElementsByTagName("stcity");
+                string STCityValue = STCity[0].InnerText;
+                XmlNodeList STRegion = RtnXMLDoc.GetElementsByTagName("stregion");
+                string STRegionValue = STRegion[0].InnerText;
+                XmlNodeList STPostalCode = RtnXMLDoc.GetElementsByTagName("stpostalcode");
+                string STPostalCodeValue = STPostalCode[0].InnerText;
+                XmlNodeList STCountry = RtnXMLDoc.GetElementsByTagName("stcountry");
+                string STCountryValue = STCountry[0].InnerText;
+
+                XmlNodeList ShippedPackage = RtnXMLDoc.GetElementsByTagName("ShippedPackage");
+                Package[] PackageArray = new Package[ShippedPackage.Count];
+                for (int j = 0; j < ShippedPackage.Count; j++)
+                {
+                    XmlNode ShippedPackageNode = ShippedPackage[j];
+                    PackageArray[j] = new Package();
+                    PackageArray[j].id = ShippedPackageNode["packageID"].InnerText;
+                    PackageArray[j].trackingNumber = ShippedPackageNode["trackingNumber"].InnerText;
+
+                        DateTime shipmentDate = DateTime.ParseExact(ShippedPackageNode["shipmentDate"].InnerText, "yyMMdd", System.Globalization.CultureInfo.InvariantCulture);
+                        DateTime  ut = Convert.ToDateTime(shipmentDate).ToUniversalTime();
+                        PackageArray[j].shipmentDate = ut;
+
+                    PackageArray[j].dimUOM = dimUOMType.Inches;
+                    decimal Ls = decimal.Parse(ShippedPackageNode["length"].InnerText);
+                    PackageArray[j].length = Ls;
+                    decimal Ws = decimal.Parse(ShippedPackageNode["width"].InnerText);
+                    PackageArray[j].width = Ws;
+                    decimal Hs = decimal.Parse(ShippedPackageNode["height"].InnerText);
+                    PackageArray[j].height = Hs;
+                    PackageArray[j].weightUOM = weightUOMType.Pounds;
+                    decimal Ws2 = decimal.Parse(ShippedPackageNode["weight"].InnerText);
+                    PackageArray[j].weight = Ws2;
+                    PackageArray[j].carrier = ShippedPackageNode["carrier"].InnerText;
+                    PackageArray[j].shipmentMethod = ShippedPackageNode["shipMethod"].InnerText;
+                    PackageArray[j].shippingAccount = "NA";
+                    PackageArray[j].shipmentTerms = "Agreed upon";
+
+                    XmlNodeList ItemInShippedPackage = ShippedPackageNode.SelectNodes("Item");
+                    Item[] ItemArray = new Item[ItemInShippedPackage.Count];
+                    for (int k = 0; k < ItemInShippedPackage.Count; k++)
+                    {
+                        XmlNode ItemInShippedPackageNode = ItemInShippedPackage[k];
+                        ItemArray[k] = new Item();
+                        ItemArray[k].supplierPartId = ItemInShippedPackageNode["partID"].InnerText;
+                        ItemArray[k].purchaseOrderLineNumber = ItemInShippedPackageNode["poline"].InnerText;
+                        decimal ItemQty = decimal.Parse(ItemInShippedPackageNode["quantity"].InnerText);
+                        ItemArray[k].quantity = ItemQty;
+                    }
+                    PackageArray[j].ItemArray = ItemArray;
+                }
+                
+
+                ShipFromAddress shipFromAddress = new ShipFromAddress();
+                shipFromAddress.address1 = SFAddress1Value;
+                if (SFAddress2Value != "") { shipFromAddress.address2 = SFAddress2Value; }
+                shipFromAddress.city = SFCityValue;
+                shipFromAddress.region = SFRegionValue;
+                shipFromAddress.postalCode = SFPostalCodeValue;
+                shipFromAddress.country = "USA";
+
+                ShipToAddress shipToAddress = new ShipToAddress();
+                shipToAddress.address1 = STAddress1Value;
+                if (STAddress2Value != "") { shipToAddress.address2 = STAddress2Value; }
+                if (STAddress3Value != "") { shipToAddress.address3 = STAddress3Value; }
+                if (STAddress4Value != "") { shipToAddress.address4 = STAddress4Value; }
+                shipToAddress.city = STCityValue;
+                shipToAddress.region = STRegionValue;
+                shipToAddress.postalCode = STPostalCodeValue;
+                shipToAddress.country = STCountryValue;
+
+                ShipmentLocation[] ShipmentLocationArray = new ShipmentLocation[1]{
+                    new ShipmentLocation{id=ShipLocationIDValue, complete=true, ShipFromAddress=shipFromAddress, ShipToAddress=shipToAddress,shipmentDestinationType=shipmentDestinationTypeType.Commercial,PackageArray=PackageArray}};
+                
+                SalesOrder[] SalesOrderArray = new SalesOrder[1]{
+                    new SalesOrder{salesOrderNumber=ConoNbr,complete=true,ShipmentLocationArray=ShipmentLocationArray}
+                };
+
+                OrderShipmentNotification[] OrderShipmentNotificationArray = new OrderShipmentNotification[1]{
+                    new OrderShipmentNotification{purchaseOrderNumber=request.referenceNumber,complete=true,SalesOrderArray=SalesOrderArray}
+                };
+
+                response.OrderShipmentNotificationArray = OrderShipmentNotificationArray;
+                
+                
+            }
+
+
+            return response;
+        }
+    }
+}
