@@ -8,12 +8,15 @@ namespace PromoStandards.OrderShipmentNotificationService.Contract.v1
     public class GetOrderShipmentNotificationRequest : IRequest<GetOrderShipmentNotificationResponse>
     {
         [MessageBodyMember(Namespace = "http://www.promostandards.org/WSDL/OrderShipmentNotificationService/1.0.0/SharedObjects/", Order = 0)]
+        [XmlElement(Namespace = "http://www.promostandards.org/WSDL/OrderShipmentNotificationService/1.0.0/SharedObjects/")]
         public string wsVersion { get; set; }
 
         [MessageBodyMember(Namespace = "http://www.promostandards.org/WSDL/OrderShipmentNotificationService/1.0.0/SharedObjects/", Order = 1)]
+        [XmlElement(Namespace = "http://www.promostandards.org/WSDL/OrderShipmentNotificationService/1.0.0/SharedObjects/")]
         public string id { get; set; }
 
         [MessageBodyMember(Namespace = "http://www.promostandards.org/WSDL/OrderShipmentNotificationService/1.0.0/SharedObjects/", Order = 2)]
+        [XmlElement(Namespace = "http://www.promostandards.org/WSDL/OrderShipmentNotificationService/1.0.0/SharedObjects/")]
         public string password { get; set; }
 
         [MessageBodyMember(Namespace = "http://www.promostandards.org/WSDL/OrderShipmentNotificationService/1.0.0/", Order = 3)]
@@ -36,6 +39,7 @@ namespace PromoStandards.OrderShipmentNotificationService.Contract.v1
         [XmlArrayItem("OrderShipmentNotification", IsNullable = false)]
         public OrderShipmentNotification[] OrderShipmentNotificationArray { get; set; }
         [MessageBodyMember(Namespace = "http://www.promostandards.org/WSDL/OrderShipmentNotificationService/1.0.0/SharedObjects/", Order = 1)]
+        [XmlElement(Namespace = "http://www.promostandards.org/WSDL/OrderShipmentNotificationService/1.0.0/SharedObjects/")]
         public errorMessage errorMessage { get; set; }
     }
 

@@ -69,6 +69,12 @@ namespace PromoStandards.OrderShipmentNotificationService.Contract.v1
         }
     }
 
+    public interface IRequest<TResponse> : IRequest {
+    }
+
+    public interface IResponse {
+    }
+
     [System.ServiceModel.ServiceContractAttribute(Namespace="http://www.promostandards.org/WSDL/OrderShipmentNotificationService/1.0.0/", ConfigurationName="PromoStandards.OrderShipmentNotificationService.Contract.v1_0_0.OrderShipmentNot" +
         "ificationService")]
     public interface OrderShipmentNotificationService
