@@ -62,13 +62,18 @@ namespace OrderShipmentNotificationService.Tests
             }
         }
 
+        // Posts the sample customer's PO and returns the one OrderShipmentNotification answered, with no errorMessage.
+        private XElement PostForNotification(string referenceNumber)
+        {
+            XElement response = Post("1.0.0", "DIST01", "Pa55word", referenceNumber);
+            Assert.Null(response.Element(Shared + "errorMessage"));
+            return response.Element(Ns + "OrderShipmentNotificationArray").Elements(Ns + "OrderShipmentNotification").Single();
+        }
+
         [Fact]
         public void ShippedOrderAnswersItsShipmentWithPackagesAndItems()
         {
-            XElement response = Post("1.0.0", "DIST01", "Pa55word", "PO1001");
-
-            Assert.Null(response.Element(Shared + "errorMessage"));
-            XElement notification = response.Element(Ns + "OrderShipmentNotificationArray").Elements(Ns + "OrderShipmentNotification").Single();
+            XElement notification = PostForNotification("PO1001");
             Assert.Equal("PO1001", (string)notification.Element(Ns + "purchaseOrderNumber"));
             Assert.Equal("true", (string)notification.Element(Ns + "complete"));
             XElement salesOrder = notification.Element(Ns + "SalesOrderArray").Elements(Ns + "SalesOrder").Single();
@@ -100,10 +105,7 @@ namespace OrderShipmentNotificationService.Tests
         [Fact]
         public void OrderNotShippedAnswersNotShipped()
         {
-            XElement response = Post("1.0.0", "DIST01", "Pa55word", "PO1002");
-
-            Assert.Null(response.Element(Shared + "errorMessage"));
-            XElement notification = response.Element(Ns + "OrderShipmentNotificationArray").Elements(Ns + "OrderShipmentNotification").Single();
+            XElement notification = PostForNotification("PO1002");
             Assert.Equal("NOT SHIPPED", (string)notification.Element(Ns + "purchaseOrderNumber"));
             Assert.Equal("false", (string)notification.Element(Ns + "complete"));
         }
