@@ -48,7 +48,7 @@ namespace OrderShipmentNotificationService.Tests
         private XElement Post(string wsVersion, string id, string password, string referenceNumber)
         {
             XElement request = new XElement(Ns + "GetOrderShipmentNotificationRequest",
-                wsVersion == null ? null : new XElement(Shared + "wsVersion", wsVersion),
+                new XElement(Shared + "wsVersion", wsVersion),
                 id == null ? null : new XElement(Shared + "id", id),
                 password == null ? null : new XElement(Shared + "password", password),
                 new XElement(Ns + "queryType", "1"),
