@@ -29,7 +29,8 @@ namespace PromoStandards.OrderShipmentNotificationService.Contract.v1
         public DateTime shipmentDateTimeStamp { get; set; }
 
         [MessageBodyMember(Namespace = "http://www.promostandards.org/WSDL/OrderShipmentNotificationService/1.0.0/", Order = 6)]
-        public bool shipmentDateTimeSpecified { get; set; }
+        [XmlIgnore]
+        public bool shipmentDateTimeStampSpecified { get; set; }
     }
 
     [MessageContract(IsWrapped = true)]

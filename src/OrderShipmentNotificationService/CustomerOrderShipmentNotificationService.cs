@@ -120,6 +120,8 @@ namespace CustomerOrderShipmentNotificationService
             }
             catch (iDB2Exception)
             {
+                response.errorMessage = new errorMessage { code = 999, description = "General Error - Contact the System Service Provider" };
+                return response;
             }
             finally
             {
@@ -276,7 +278,7 @@ namespace CustomerOrderShipmentNotificationService
                 shipToAddress.country = STCountryValue;
 
                 ShipmentLocation[] ShipmentLocationArray = new ShipmentLocation[1]{
-                    new ShipmentLocation{id=ShipLocationIDValue, complete=true, ShipFromAddress=shipFromAddress, ShipToAddress=shipToAddress,shipmentDestinationType=shipmentDestinationTypeType.Commercial,PackageArray=PackageArray}};
+                    new ShipmentLocation{id=ShipLocationIDValue, complete=true, ShipFromAddress=shipFromAddress, ShipToAddress=shipToAddress,shipmentDestinationType=shipmentDestinationTypeType.Commercial,shipmentDestinationTypeSpecified=true,PackageArray=PackageArray}};
                 
                 SalesOrder[] SalesOrderArray = new SalesOrder[1]{
                     new SalesOrder{salesOrderNumber=ConoNbr,complete=true,ShipmentLocationArray=ShipmentLocationArray}

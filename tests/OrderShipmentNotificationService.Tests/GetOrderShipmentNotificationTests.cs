@@ -1,8 +1,11 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
+using System.ServiceModel.Description;
+using PromoStandards.OrderShipmentNotificationService.Contract.v1;
 using System.Xml;
 using System.Xml.Linq;
 using Xunit;
@@ -80,6 +83,7 @@ namespace OrderShipmentNotificationService.Tests
             Assert.Equal("0712345", (string)salesOrder.Element(Ns + "salesOrderNumber"));
             XElement location = salesOrder.Element(Ns + "ShipmentLocationArray").Elements(Ns + "ShipmentLocation").Single();
             Assert.Equal("1", (string)location.Element(Ns + "id"));
+            Assert.Equal("Commercial", (string)location.Element(Ns + "shipmentDestinationType"));
             XElement shipFrom = location.Element(Ns + "ShipFromAddress");
             Assert.Equal("100 Factory Road", (string)shipFrom.Element(Shared + "address1"));
             Assert.Null(shipFrom.Element(Shared + "address2"));
@@ -108,6 +112,35 @@ namespace OrderShipmentNotificationService.Tests
             XElement notification = PostForNotification("PO1002");
             Assert.Equal("NOT SHIPPED", (string)notification.Element(Ns + "purchaseOrderNumber"));
             Assert.Equal("false", (string)notification.Element(Ns + "complete"));
+        }
+
+        [Fact]
+        public void UnreachableDatabaseAnswersGeneralError()
+        {
+            string dataSource = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WCALIB.xml");
+            File.Move(dataSource, dataSource + ".away");
+            try
+            {
+                XElement response = Post("1.0.0", "DIST01", "Pa55word", "PO1001");
+
+                Assert.Null(response.Element(Ns + "OrderShipmentNotificationArray"));
+                Assert.Equal(999, (int)response.Element(Shared + "errorMessage").Element(Shared + "code"));
+            }
+            finally
+            {
+                File.Move(dataSource + ".away", dataSource);
+            }
+        }
+
+        [Fact]
+        public void RequestWithoutShipmentDateSendsNoTimestamp()
+        {
+            TypedMessageConverter converter = TypedMessageConverter.Create(typeof(GetOrderShipmentNotificationRequest), "getOrderShipmentNotification", Ns.NamespaceName, new XmlSerializerFormatAttribute());
+            GetOrderShipmentNotificationRequest request = new GetOrderShipmentNotificationRequest { wsVersion = "1.0.0", id = "DIST01", password = "Pa55word", referenceNumber = "PO1001" };
+
+            XElement body = XElement.Parse(converter.ToMessage(request).ToString()).Descendants(Ns + "GetOrderShipmentNotificationRequest").Single();
+
+            Assert.Equal(new[] { "wsVersion", "id", "password", "queryType", "referenceNumber" }, body.Elements().Select(e => e.Name.LocalName));
         }
 
         [Theory]
