@@ -5,9 +5,9 @@ using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
 using System.ServiceModel.Description;
-using PromoStandards.OrderShipmentNotificationService.Contract.v1;
 using System.Xml;
 using System.Xml.Linq;
+using PromoStandards.OrderShipmentNotificationService.Contract.v1;
 using Xunit;
 
 namespace OrderShipmentNotificationService.Tests
