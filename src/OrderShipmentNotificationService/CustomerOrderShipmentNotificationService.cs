@@ -14,30 +14,30 @@ namespace CustomerOrderShipmentNotificationService
         public GetOrderShipmentNotificationResponse getOrderShipmentNotification(GetOrderShipmentNotificationRequest request)
         {
             GetOrderShipmentNotificationResponse response = new GetOrderShipmentNotificationResponse();
-            errorMessage _errorMessage3 = new errorMessage();
-            _errorMessage3.code = 100;
-            _errorMessage3.description = "Customer ID not found";
-            errorMessage _errorMessage4 = new errorMessage();
-            _errorMessage4.code = 105;
-            _errorMessage4.description = "Authentication Credentials failed";
-            errorMessage _errorMessage5 = new errorMessage();
-            _errorMessage5.code = 110;
-            _errorMessage5.description = "Authentication Credentials required";
-            errorMessage _errorMessage6 = new errorMessage();
-            _errorMessage6.code = 115;
-            _errorMessage6.description = "wsVersion not found";
-            errorMessage _errorMessage7 = new errorMessage();
-            _errorMessage7.code = 300;
-            _errorMessage7.description = "queryType 1 only";
-            errorMessage _errorMessage8 = new errorMessage();
-            _errorMessage8.code = 301;
-            _errorMessage8.description = "referenceNumber(PONumber) not found";
-            errorMessage _errorMessage9 = new errorMessage();
-            _errorMessage9.code = 302;
-            _errorMessage9.description = "shipmentDateTimeStamp is incorrect or is an invalid date range";
-            errorMessage _errorMessage10 = new errorMessage();
-            _errorMessage10.code = 1;
-            _errorMessage10.description = "Reference Number is Required";
+            errorMessage customerIdNotFound = new errorMessage();
+            customerIdNotFound.code = 100;
+            customerIdNotFound.description = "Customer ID not found";
+            errorMessage credentialsFailed = new errorMessage();
+            credentialsFailed.code = 105;
+            credentialsFailed.description = "Authentication Credentials failed";
+            errorMessage credentialsRequired = new errorMessage();
+            credentialsRequired.code = 110;
+            credentialsRequired.description = "Authentication Credentials required";
+            errorMessage wsVersionNotFound = new errorMessage();
+            wsVersionNotFound.code = 115;
+            wsVersionNotFound.description = "wsVersion not found";
+            errorMessage queryTypeOneOnly = new errorMessage();
+            queryTypeOneOnly.code = 300;
+            queryTypeOneOnly.description = "queryType 1 only";
+            errorMessage referenceNumberNotFound = new errorMessage();
+            referenceNumberNotFound.code = 301;
+            referenceNumberNotFound.description = "referenceNumber(PONumber) not found";
+            errorMessage shipmentDateTimeStampInvalid = new errorMessage();
+            shipmentDateTimeStampInvalid.code = 302;
+            shipmentDateTimeStampInvalid.description = "shipmentDateTimeStamp is incorrect or is an invalid date range";
+            errorMessage referenceNumberRequired = new errorMessage();
+            referenceNumberRequired.code = 1;
+            referenceNumberRequired.description = "Reference Number is Required";
             string ConoNbr = null;
             string Status = null;
             string CompleteShipment = null;
@@ -130,42 +130,42 @@ namespace CustomerOrderShipmentNotificationService
 
             if (request.id == null && request.password == null)
             {
-                response.errorMessage = _errorMessage5;
+                response.errorMessage = credentialsRequired;
                 return response;
             }
             if (request.id != null && request.password == null)
             {
-                response.errorMessage = _errorMessage4;
+                response.errorMessage = credentialsFailed;
                 return response;
             }
             if (Status == "100")
             {
-                response.errorMessage = _errorMessage3;
+                response.errorMessage = customerIdNotFound;
                 return response;
             }
             if (request.wsVersion != "1.0.0")
             {
-                response.errorMessage = _errorMessage6;
+                response.errorMessage = wsVersionNotFound;
                 return response;
             }
             if (request.referenceNumber == null)
             {
-                response.errorMessage = _errorMessage10;
+                response.errorMessage = referenceNumberRequired;
                 return response;
             }
             if (Status == "100")
             {
-                response.errorMessage = _errorMessage3;
+                response.errorMessage = customerIdNotFound;
                 return response;
             }
             if (Status == "105")
             {
-                response.errorMessage = _errorMessage4;
+                response.errorMessage = credentialsFailed;
                 return response;
             }
             if (Status == "301")
             {
-                response.errorMessage = _errorMessage8;
+                response.errorMessage = referenceNumberNotFound;
                 return response;
             }
             bool CompleteOrder = CompleteShipment == "1" ? true : false;
