@@ -48,10 +48,10 @@ namespace CustomerOrderShipmentNotificationService
             
             try
             {
-                string Envionroment = ConfigurationManager.AppSettings["Environment"];
+                string environment = ConfigurationManager.AppSettings["Environment"];
 
                 connection.Open();
-                string LibandPGM = "call QGPL/WASC000 Parm('" + Envionroment + "')";
+                string LibandPGM = "call QGPL/WASC000 Parm('" + environment + "')";
                 int LibandPGMLen = LibandPGM.Length;
                 string cmdLibandPGM = "CALL QSYS.QCMDEXC ('" + LibandPGM.Replace("'", "''") + "', " + LibandPGMLen.ToString("0000000000.00000") + ")";
                 iDB2Command cmd = new iDB2Command(cmdLibandPGM, connection);
