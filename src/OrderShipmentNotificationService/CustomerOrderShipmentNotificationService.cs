@@ -168,7 +168,7 @@ namespace CustomerOrderShipmentNotificationService
                 response.errorMessage = referenceNumberNotFound;
                 return response;
             }
-            bool CompleteOrder = CompleteShipment == "1" ? true : false;
+            bool CompleteOrder = CompleteShipment == "1";
             OrderShipmentNotification orderShipmentNotification = new OrderShipmentNotification();
             orderShipmentNotification.complete = CompleteOrder;
             if (!orderShipmentNotification.complete)
@@ -182,10 +182,9 @@ namespace CustomerOrderShipmentNotificationService
 
             if (orderShipmentNotification.complete)
             {
-                string RtnXML = RtnData1;
                 XmlDocument RtnXMLDoc = new XmlDocument();
                 RtnXMLDoc.XmlResolver = null;
-                RtnXMLDoc.LoadXml(RtnXML);
+                RtnXMLDoc.LoadXml(RtnData1);
 
                 XmlNodeList ShipLocationID = RtnXMLDoc.GetElementsByTagName("id");
                 string ShipLocationIDValue = ShipLocationID[0].InnerText;
@@ -225,20 +224,15 @@ namespace CustomerOrderShipmentNotificationService
                     PackageArray[j].id = ShippedPackageNode["packageID"].InnerText;
                     PackageArray[j].trackingNumber = ShippedPackageNode["trackingNumber"].InnerText;
 
-                        DateTime shipmentDate = DateTime.ParseExact(ShippedPackageNode["shipmentDate"].InnerText, "yyMMdd", System.Globalization.CultureInfo.InvariantCulture);
-                        DateTime  ut = Convert.ToDateTime(shipmentDate).ToUniversalTime();
-                        PackageArray[j].shipmentDate = ut;
+                    DateTime shipmentDate = DateTime.ParseExact(ShippedPackageNode["shipmentDate"].InnerText, "yyMMdd", System.Globalization.CultureInfo.InvariantCulture);
+                    PackageArray[j].shipmentDate = shipmentDate.ToUniversalTime();
 
                     PackageArray[j].dimUOM = dimUOMType.Inches;
-                    decimal Ls = decimal.Parse(ShippedPackageNode["length"].InnerText);
-                    PackageArray[j].length = Ls;
-                    decimal Ws = decimal.Parse(ShippedPackageNode["width"].InnerText);
-                    PackageArray[j].width = Ws;
-                    decimal Hs = decimal.Parse(ShippedPackageNode["height"].InnerText);
-                    PackageArray[j].height = Hs;
+                    PackageArray[j].length = decimal.Parse(ShippedPackageNode["length"].InnerText);
+                    PackageArray[j].width = decimal.Parse(ShippedPackageNode["width"].InnerText);
+                    PackageArray[j].height = decimal.Parse(ShippedPackageNode["height"].InnerText);
                     PackageArray[j].weightUOM = weightUOMType.Pounds;
-                    decimal Ws2 = decimal.Parse(ShippedPackageNode["weight"].InnerText);
-                    PackageArray[j].weight = Ws2;
+                    PackageArray[j].weight = decimal.Parse(ShippedPackageNode["weight"].InnerText);
                     PackageArray[j].carrier = ShippedPackageNode["carrier"].InnerText;
                     PackageArray[j].shipmentMethod = ShippedPackageNode["shipMethod"].InnerText;
                     PackageArray[j].shippingAccount = "NA";
@@ -252,8 +246,7 @@ namespace CustomerOrderShipmentNotificationService
                         ItemArray[k] = new Item();
                         ItemArray[k].supplierPartId = ItemInShippedPackageNode["partID"].InnerText;
                         ItemArray[k].purchaseOrderLineNumber = ItemInShippedPackageNode["poline"].InnerText;
-                        decimal ItemQty = decimal.Parse(ItemInShippedPackageNode["quantity"].InnerText);
-                        ItemArray[k].quantity = ItemQty;
+                        ItemArray[k].quantity = decimal.Parse(ItemInShippedPackageNode["quantity"].InnerText);
                     }
                     PackageArray[j].ItemArray = ItemArray;
                 }
